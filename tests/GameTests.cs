@@ -60,7 +60,7 @@ public class GameTests
     [Fact]
     public void ScoreIsDistanceOverFiveAndPast300TheColoursChange()
     {
-        Play("d", 5);
+        Play("d", 6);
         Play("", 100);
         Assert.Equal((Position.z / 5).ToString("0"), score.text);
         Play("", 3500);
@@ -87,7 +87,7 @@ public class GameTests
     [Fact]
     public void ObstaclesBehindThePlayerAreCleared()
     {
-        Play("d", 5);
+        Play("d", 6);
         Play("", 1000);
         Assert.All(Obstacles(), o => Assert.True(o.transform.position.z > Position.z - 13));
     }
@@ -126,7 +126,7 @@ public class GameTests
     [Fact]
     public void AKeyAfterTheDelayPlaysAgainWithTheStartingColours()
     {
-        Play("d", 5);
+        Play("d", 6);
         Play("", 3500);
         PlayUntilOver("d");
         var first = player;
@@ -143,7 +143,7 @@ public class GameTests
     [Fact]
     public void ObstaclesGetHarderWithTheScoreAndNeverComeFromPrefabZero()
     {
-        Play("d", 5);
+        Play("d", 6);
         for (int i = 0; i < 3300; i++)
         {
             Play("", 1);
