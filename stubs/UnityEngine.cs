@@ -168,7 +168,7 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> scene = new();
         static readonly List<(MonoBehaviour owner, IEnumerator routine, int frame)> routines = new();
-        internal static readonly HashSet<(Collider, Collider)> contacts = new();
+        static HashSet<(Collider, Collider)> contacts = new();
         static int frame;
 
         public static void Frame()
@@ -229,21 +229,20 @@ namespace UnityEngine
                 body.velocity *= 1 - body.drag * Time.deltaTime;
                 box.transform.position += body.velocity * Time.deltaTime;
             }
+            var touching = new HashSet<(Collider, Collider)>();
             foreach (var a in boxes)
             {
-                foreach (var b in boxes.SkipWhile(b => b != a).Skip(1))
+                foreach (var b in boxes.SkipWhile(b => b != a).Skip(1).Where(b => Touch(a, b)))
                 {
-                    if (!Touch(a, b))
-                    {
-                        contacts.Remove((a, b));
-                    }
-                    else if (contacts.Add((a, b)))
+                    touching.Add((a, b));
+                    if (!contacts.Contains((a, b)))
                     {
                         Meet(a, b, a.isTrigger || b.isTrigger);
                         Meet(b, a, a.isTrigger || b.isTrigger);
                     }
                 }
             }
+            contacts = touching;
         }
 
         static void Meet(Collider self, Collider other, bool trigger)
@@ -286,7 +285,6 @@ namespace UnityEngine.SceneManagement
             {
                 (active, pending) = (pending, null);
                 Engine.scene.Clear();
-                Engine.contacts.Clear();
                 builders[active]();
             }
         }
